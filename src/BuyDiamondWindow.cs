@@ -145,6 +145,8 @@ public class BuyDiamondWindow : MonoBehaviour
 			DressUpGacha = 75,
 			StageFree = 76,
 			StrokeFree = 77,
+			NormalItem8 = 78,
+			SpecialItem3 = 79,
 		}
 
 		public enum ItemId
@@ -920,7 +922,7 @@ public class BuyDiamondWindow : MonoBehaviour
 		/// Sets the icon for any category on the given NGUI sprite and returns the chosen name;
 		/// categories not listed (for example Slow) end with an empty sprite name.
 		/// </summary>
-		public static string SetSpriteName(UISprite sprite, Category category, int itemId, bool hide = false)
+		public static string SetSpriteName(UISprite sprite, Category category, int itemId = 0, bool hide = false)
 		{
 			var spriteName = string.Empty;
 

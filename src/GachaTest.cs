@@ -558,13 +558,13 @@ public class GachaTest : MonoBehaviour
                     continue;
 
                 //引いたことのあるコレクションを除く
-                if (collectionCheckFlag && roulette_list[i].e_cat == (int)BuyDiamondWindow.Category.Gacca &&
+                if (collectionCheckFlag && roulette_list[i].e_cat == (int)BuyDiamondWindow.Category.Collection &&
                     roulette_list[i].e_id - 1 >= 0 && SaveData.instance.collectionNumList.Count > roulette_list[i].e_id - 1 &&
                     SaveData.instance.collectionNumList[roulette_list[i].e_id - 1] > 0)
                     continue;
 
                 /// 既に飼育したことのあるハムスターはガチャから弾く
-                if (roulette_list[i].e_cat == (int)BuyDiamondWindow.Category.HoldHamsterGacha)
+                if (roulette_list[i].e_cat == (int)BuyDiamondWindow.Category.Cat)
                 {
                     bool buyFlag = false;
                     for (int j = 0, cj = SaveData.instance.tbl_user_catList.Count; j < cj; j++)

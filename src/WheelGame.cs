@@ -267,7 +267,7 @@ public class WheelGame : MonoBehaviour {
 			// third ball (count 2) starts at -12.
 			target.transform.localPosition = PlayerPosY + Vector3.down * PlayerOffsetYMultiRatio * targetPlayerList.Count;
 			target.transform.localScale = targetPlayerBase.transform.localScale;
-			target.transform.localEulerAngles = targetPlayerBase.transform.localScale;
+			target.transform.localEulerAngles = targetPlayerBase.transform.localEulerAngles;
 			target.wheelGame = this;
 			target.player = true;
 			target.gameObject.SetActive(true);

@@ -1,0 +1,7 @@
+public static class AdColonyButton
+{
+	public static void PlayAVideo()
+	{
+		AdColony.ShowVideoAd(AdColonyManager.ZoneId);
+	}
+}

@@ -1,0 +1,23 @@
+public static class WorldManager
+{
+	public enum Mode
+	{
+		Normal,
+		Difficult,
+	}
+
+	public static Mode worldMode = Mode.Normal;
+
+	/// <summary>
+	/// そのモードで取った星の数
+	/// </summary>
+	public static int getStageStarsNum(Mode mode)
+	{
+		var list = mode == Mode.Normal ? SaveData.instance.data.stageStars : SaveData.instance.stageStarsData.difficult;
+		int num = 0;
+		for (int i = 0; i < list.Count; i++) {
+			num += list[i];
+		}
+		return num;
+	}
+}
