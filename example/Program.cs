@@ -76,16 +76,26 @@ public static class Program
 
 	static void Show()
 	{
-		foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy)) {
-			var label = go.GetComponent<UILabel>();
-			var sprite = go.GetComponent<UISprite>();
-			if ((label != null && !label.enabled) || (sprite != null && !sprite.enabled)) {
-				continue;
-			}
-			Console.WriteLine("  " + go.name + (label != null ? ": " + label.text.Replace("\n", "\\n") : sprite != null ? " [" + sprite.spriteName + "]" : string.Empty));
+		foreach (var go in Engine.Objects.Where(o => o.transform.parent == null)) {
+			Show(go.transform, "  ");
 		}
 		if (SaveData.instance) {
 			Console.WriteLine("  save: " + JsonUtility.ToJson(SaveData.instance.data));
+		}
+	}
+
+	// An active object with its label text or sprite name, then its children, indented.
+	static void Show(Transform transform, string indent)
+	{
+		var go = transform.gameObject;
+		var label = go.GetComponent<UILabel>();
+		var sprite = go.GetComponent<UISprite>();
+		if (!go.activeSelf || (label != null && !label.enabled) || (sprite != null && !sprite.enabled)) {
+			return;
+		}
+		Console.WriteLine(indent + go.name + (label != null ? ": " + label.text.Replace("\n", "\\n") : sprite != null ? " [" + sprite.spriteName + "]" : string.Empty));
+		for (int i = 0; i < transform.childCount; i++) {
+			Show(transform.GetChild(i), indent + "  ");
 		}
 	}
 }

@@ -96,6 +96,7 @@ public class BuyDiamondButton : MonoBehaviour
 		window.textJp = item.nameJp + " x" + item.addNum;
 		window.textEn = item.nameEn + " x" + item.addNum;
 		window.buySccessMethodList = buySccessMethodList;
+		BuyDiamondWindow.SetSpriteName(window.itemSprite, item.category);
 		window.Open();
 	}
 

@@ -321,7 +321,7 @@ public class GachaTest : MonoBehaviour
         /// ドレスアップガチャの出現アニメーション
         if (categoryList[prizeNo].category[pieceListNo] == BuyDiamondWindow.Category.DressUpGacha)
         {
-            hamsterAnimation.transform.parent = gachaItemSprite.transform;
+            hamsterAnimation.transform.parent = gachaItemSprite.transform.parent;
             hamsterAnimation.transform.localScale = Vector3.one;
             hamsterAnimation.transform.localPosition = Vector3.zero;
             hamsterAnimation.gameObject.SetActive(true);

@@ -33,8 +33,12 @@ namespace UnityEngine
 		float time;
 		int lastFrame = -2;
 
+		// An animator that is not playing gives an empty state.
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			if (!enabled || !gameObject.activeInHierarchy) {
+				return new AnimatorStateInfo();
+			}
 			return new AnimatorStateInfo { normalizedTime = time / length, fullPathHash = name.GetHashCode() };
 		}
 

@@ -30,6 +30,13 @@ namespace UnityEngine
 			}
 		}
 
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
+
 		// Re-parents without touching the local values.
 		internal void SetParent(Transform value)
 		{
