@@ -8,7 +8,7 @@ namespace Cross.Android
 	/// </summary>
 	public class LineSendMessageButton : MonoBehaviour
 	{
-		public string message = "Hamster Life";
+		public string message = PlayerSettingsValue.PRODUCT_NAME;
 		bool sending;
 
 		protected void OnClick()
