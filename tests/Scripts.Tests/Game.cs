@@ -15,6 +15,8 @@ public abstract class Game : IDisposable
 
 	protected Game()
 	{
+		// The test thread sleeps between frames; web replies need free pool threads meanwhile.
+		System.Threading.ThreadPool.SetMinThreads(16, 16);
 		Directory.CreateDirectory(data);
 		foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data"))) {
 			File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
@@ -59,6 +61,32 @@ public abstract class Game : IDisposable
 	}
 
 	protected static SaveData.Data Save { get { return SaveData.instance.data; } }
+
+	// Starts the next Title scene as a new session would: CommonService runs its Start again.
+	protected static void NewSession(bool value = true)
+	{
+		typeof(Cross.WebService.CommonService).GetField("init", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
+	}
+
+	protected static void SavedData(string json)
+	{
+		PlayerPrefs.SetString("SaveData", json);
+	}
+
+	protected static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	protected static T Find<T>(string name) where T : class
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static int Count(string text, string part)
+	{
+		return (text.Length - text.Replace(part, string.Empty).Length) / part.Length;
+	}
 
 	public void Dispose()
 	{
