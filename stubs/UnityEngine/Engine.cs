@@ -182,7 +182,7 @@ namespace UnityEngine
 
 		internal static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
 		{
-			var copy = new GameObject(source.name + (map.Count == 0 ? "(Clone)" : string.Empty));
+			var copy = new GameObject(source.name);
 			copy.active = source.active;
 			map[source] = copy;
 			map[source.transform] = copy.transform;

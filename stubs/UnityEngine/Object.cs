@@ -26,7 +26,7 @@ namespace UnityEngine
 			var component = original as Component;
 			var source = component != null ? component.gameObject : original as GameObject;
 			var map = new Dictionary<Object, Object>();
-			Engine.Clone(source, map);
+			Engine.Clone(source, map).name += "(Clone)";
 			Engine.Relink(map);
 			return (T)map[original];
 		}

@@ -9,11 +9,10 @@ namespace ObveZa.MonoBehaviour.WWW.Json
 	/// </summary>
 	public class JsonOperation
 	{
-		public string url;
-		public string[] keyValues;
-		public object userData;
-		public string text;
-		public string error;
+		public object userData;	//呼び出し側がそのまま受け取る値
+		string url;
+		string[] keyValues;
+		string text;
 		Action<JsonOperation> success;
 		Action<JsonOperation> failure;
 
@@ -43,8 +42,7 @@ namespace ObveZa.MonoBehaviour.WWW.Json
 			var www = new UnityEngine.WWW(url, form);
 			yield return www;
 			text = www.text;
-			error = www.error;
-			if (string.IsNullOrEmpty(error)) {
+			if (string.IsNullOrEmpty(www.error)) {
 				if (success != null) {
 					success(this);
 				}
