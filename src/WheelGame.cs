@@ -90,7 +90,7 @@ public class WheelGame : MonoBehaviour {
 			catManager.CatMotion[(int)CatManager.MotionType.Sleep].nextMotionType = CatManager.MotionType.Walk;
 			CreateTarget();
 	        CreateTargetPlayer(TargetPlayerNum);
-			initFlag = false;
+			initFlag = true;
 		} else {
 			ReStart();
 		}

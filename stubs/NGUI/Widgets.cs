@@ -23,8 +23,6 @@ public class UIBasicSprite : UIWidget
 	{
 		Nothing,
 		Horizontally,
-		Vertically,
-		Both,
 	}
 
 	public Flip flip = Flip.Nothing;

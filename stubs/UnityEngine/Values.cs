@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's value types and static services: Vector3, Color, Time, Random, Debug,
 // Application and SystemInfo. Time is simulated: the engine stand-in advances it a frame at a time.
 using System;
-using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Color

@@ -11,12 +11,12 @@ public class WheelTests : Game
 		File.WriteAllText(Path.Combine(this.data, "wheel_game_list.json"), "{\"wheel_game_list\":[" + entry + "," + entry + "," + entry + "]}");
 	}
 
-	static int Balls(string parent)
+	static int Balls(string parent, string name = "Ball(Clone)")
 	{
 		var transform = GameObject.Find(parent).transform;
 		int count = 0;
 		for (int i = 0; i < transform.childCount; i++) {
-			count += transform.GetChild(i).gameObject.activeSelf && transform.GetChild(i).name == "Ball(Clone)" ? 1 : 0;
+			count += transform.GetChild(i).gameObject.activeSelf && transform.GetChild(i).name == name ? 1 : 0;
 		}
 		return count;
 	}
@@ -62,6 +62,16 @@ public class WheelTests : Game
 		Assert.Equal(3, WheelGame.TargetNum);
 		Play(null, "wait 4.5");
 		Assert.Equal(60f, WheelGame.WheelMinPower);
+	}
+
+	[Fact]
+	public void PlayingAgainRestartsInsteadOfLayingOutAgain()
+	{
+		WheelGameList("800_50_22_2_10_5_0.1_5_35_35_30_30_165", "50&4&-1");
+		Play("Wheel", "wait 0.5", "click Play", "wait 0.3", "click Shoot", "wait 0.5", "click Play", "wait 0.5");
+		Assert.Equal(2, Balls("TargetRing", "Target(Clone)"));
+		Assert.Equal(0, Balls("TargetRing"));
+		Assert.Equal(10, Balls("WheelGame"));
 	}
 
 	[Fact]
