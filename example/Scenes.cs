@@ -190,7 +190,7 @@ public static class Scenes
 		var go = Make(name);
 		var button = Add<UnityAdsButton>(go);
 		var icon = Sprite(name + " Icon", go, "movie");
-		var load = Window(name + " LoadWindow", false);
+		var load = Window(name + " LoadWindow", true);
 		load.gameObject.SetActive(false);
 		var getItem = Window(name + " GetItemWindow", false);
 		var info = Window(name + " InfoWindow", true);

@@ -31,6 +31,8 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.realtimeSinceStartup += FrameTime;
 			TriggerStep();
+			// Coroutines started in this frame's Updates have run to their first yield already.
+			var running = coroutines.ToList();
 			var behaviours = Live().OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 			foreach (var b in behaviours) {
 				if (!b.started && !b.destroyed && b.gameObject.activeInHierarchy) {
@@ -46,8 +48,10 @@ namespace UnityEngine
 			foreach (var c in Live().ToList()) {
 				c.Tick();
 			}
-			foreach (var pair in coroutines.ToList()) {
-				Step(pair);
+			foreach (var pair in running) {
+				if (coroutines.Contains(pair)) {
+					Step(pair);
+				}
 			}
 			inFrame = false;
 			if (pendingLevel != null) {
