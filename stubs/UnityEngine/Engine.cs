@@ -13,7 +13,7 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 60f;
 		internal static List<GameObject> objects = new List<GameObject>();
 		static List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-		static HashSet<string> touching = new HashSet<string>();
+		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string pendingLevel;
 		static bool inFrame;
@@ -153,7 +153,7 @@ namespace UnityEngine
 		static void TriggerStep()
 		{
 			var colliders = Live().OfType<SphereCollider>().Where(c => c.enabled).ToList();
-			var now = new HashSet<string>();
+			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					var a = colliders[i];
@@ -162,7 +162,7 @@ namespace UnityEngine
 					if (Math.Sqrt(d.x * d.x + d.y * d.y) >= a.worldRadius + b.worldRadius) {
 						continue;
 					}
-					var key = a.GetHashCode() + ":" + b.GetHashCode();
+					var key = Tuple.Create((Collider)a, (Collider)b);
 					now.Add(key);
 					if (!touching.Contains(key)) {
 						Enter(a, b);
