@@ -85,11 +85,19 @@ public class SaveData : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 通常モードか難しいモードのステージごとの星
+	/// </summary>
+	public List<int> StageStars(bool normal)
+	{
+		return normal ? data.stageStars : data.stageStarsData.difficult;
+	}
+
+	/// <summary>
 	/// world 0 は通常、1 は難しいモード。stage は1から
 	/// </summary>
 	public void StageSave(int world, int stage, int stars)
 	{
-		var list = world == 0 ? data.stageStars : data.stageStarsData.difficult;
+		var list = StageStars(world == 0);
 		while (list.Count < stage) {
 			list.Add(0);
 		}
@@ -101,8 +109,7 @@ public class SaveData : MonoBehaviour
 	/// </summary>
 	public void SetLevelFromStar(bool normal)
 	{
-		var list = normal ? data.stageStars : data.stageStarsData.difficult;
-		data.level = list.FindAll(stars => stars > 0).Count + 1;
+		data.level = StageStars(normal).FindAll(stars => stars > 0).Count + 1;
 	}
 
 	public void LoadUserCat()
@@ -110,9 +117,14 @@ public class SaveData : MonoBehaviour
 		tbl_user_catList = data.userCatList.FindAll(cat => cat.category_type == (int)ORMAccess.CategoryType.Cat);
 	}
 
+	private DressItem FindDress(DressUp.Type type, int no)
+	{
+		return data.dressList.Find(dress => dress.type == (int)type && dress.no == no);
+	}
+
 	public void GetDressItem(DressUp.Type type, int no)
 	{
-		var item = data.dressList.Find(dress => dress.type == (int)type && dress.no == no);
+		var item = FindDress(type, no);
 		if (item == null) {
 			item = new DressItem { type = (int)type, no = no };
 			data.dressList.Add(item);
@@ -122,7 +134,7 @@ public class SaveData : MonoBehaviour
 
 	public int GetDress(DressUp.Type type, int no)
 	{
-		var item = data.dressList.Find(dress => dress.type == (int)type && dress.no == no);
+		var item = FindDress(type, no);
 		return item == null ? 0 : item.num;
 	}
 }

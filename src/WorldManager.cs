@@ -13,7 +13,7 @@ public static class WorldManager
 	/// </summary>
 	public static int getStageStarsNum(Mode mode)
 	{
-		var list = mode == Mode.Normal ? SaveData.instance.data.stageStars : SaveData.instance.stageStarsData.difficult;
+		var list = SaveData.instance.StageStars(mode == Mode.Normal);
 		int num = 0;
 		for (int i = 0; i < list.Count; i++) {
 			num += list[i];
