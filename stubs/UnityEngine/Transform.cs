@@ -24,9 +24,9 @@ namespace UnityEngine
 				var baseAngle = value == null ? 0f : value.angle;
 				var offset = worldPosition - (value == null ? Vector3.zero : value.position);
 				offset = Rotate(offset, -baseAngle);
-				localPosition = new Vector3(offset.x / baseScale.x, offset.y / baseScale.y, offset.z / baseScale.z);
+				localPosition = Unscale(offset, baseScale);
 				localEulerAngles = new Vector3(localEulerAngles.x, localEulerAngles.y, worldAngle - baseAngle);
-				localScale = new Vector3(worldScale.x / baseScale.x, worldScale.y / baseScale.y, worldScale.z / baseScale.z);
+				localScale = Unscale(worldScale, baseScale);
 			}
 		}
 
@@ -54,9 +54,7 @@ namespace UnityEngine
 				if (parentTransform == null) {
 					return localPosition;
 				}
-				var s = parentTransform.lossyScale;
-				var p = new Vector3(localPosition.x * s.x, localPosition.y * s.y, localPosition.z * s.z);
-				return parentTransform.position + Rotate(p, parentTransform.angle);
+				return parentTransform.position + Rotate(Vector3.Scale(localPosition, parentTransform.lossyScale), parentTransform.angle);
 			}
 		}
 
@@ -65,13 +63,17 @@ namespace UnityEngine
 				if (parentTransform == null) {
 					return localScale;
 				}
-				var s = parentTransform.lossyScale;
-				return new Vector3(localScale.x * s.x, localScale.y * s.y, localScale.z * s.z);
+				return Vector3.Scale(localScale, parentTransform.lossyScale);
 			}
 		}
 
 		// World rotation about z, in degrees.
 		internal float angle { get { return (parentTransform == null ? 0f : parentTransform.angle) + localEulerAngles.z; } }
+
+		static Vector3 Unscale(Vector3 v, Vector3 scale)
+		{
+			return new Vector3(v.x / scale.x, v.y / scale.y, v.z / scale.z);
+		}
 
 		static Vector3 Rotate(Vector3 v, float degrees)
 		{
