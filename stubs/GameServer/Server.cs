@@ -1,4 +1,4 @@
-// Stand-in for the game's web API (HamsterLife2Web): an HttpListener on 127.0.0.1 that answers every
+// Stand-in for the game's web API: an HttpListener on 127.0.0.1 that answers every
 // URL the scripts call, keeps what it is sent and prints each request. The wheel-game and gacha lists
 // come from JSON files in its data folder.
 using System;

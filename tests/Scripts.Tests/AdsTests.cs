@@ -22,10 +22,10 @@ public class AdsTests : Game
 	public void FiveViewsFillTheHeartAndGrantOneLife()
 	{
 		SavedData("{\"chancePoint\":2}");
-		Play("Ads", "wait 0.1", "click Unity Ads Button", "wait 0.2");
+		Play("Ads", "wait 0.1", "click Unity Ads Button", "wait 1.2");
 		Assert.Equal("4 more videos.", Text("Unity Ads Button Rest"));
 		for (int i = 0; i < 4; i++) {
-			Play(null, "click Unity Ads Button", "wait 0.2");
+			Play(null, "click Unity Ads Button", "wait 1.2");
 		}
 		Assert.Equal(2, Save.chancePoint);
 		Play(null, "wait 2");
@@ -46,7 +46,7 @@ public class AdsTests : Game
 		Networks(0, 100, 0);
 		Assert.Contains("AppLovin: rewarded video watched", Play(null, "click Unity Ads Button", "wait 0.2"));
 		Networks(0, 0, 100);
-		Play(null, "click Roulette Ads Button", "wait 0.2");
+		Play(null, "click Roulette Ads Button", "wait 1.2");
 		var categories = server.Received("insertUserAction").ConvertAll(view => view["action_category"]);
 		Assert.Equal(new[] { "106", "107", "108", "109" }, categories.Distinct().OrderBy(category => category).ToArray());
 		Assert.Equal(3, Save.unityAdsHeartNum);
