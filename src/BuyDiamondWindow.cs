@@ -302,10 +302,10 @@ public class BuyDiamondWindow : MonoBehaviour
 			if (this.strokeFreeFlag && strokeFreeButton != null && DiamondShop.FreeStroke && SaveData.instance.data.strokeFreeTimer <= 0f) {
 				strokeFreeFlag = true;
 			}
-			// Each free-play button shows only when its own offer is available and the other one
-			// is not.
+			// Each free-play button shows when its own offer is available; with both, the stage
+			// one shows.
 			if (stageFreeButton != null) {
-				stageFreeButton.SetActive (stageFreeFlag && !strokeFreeFlag);
+				stageFreeButton.SetActive (stageFreeFlag);
 			}
 			if (strokeFreeButton != null) {
 				strokeFreeButton.SetActive (stageFreeFlag ? false : strokeFreeFlag);

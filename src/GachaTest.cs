@@ -479,12 +479,10 @@ public class GachaTest : MonoBehaviour
                 }
             }
 
-            if (normal)
+            // Once the server has answered, prices it left out keep their defaults.
+            if ((normal && dress) || loadRouletteList != null)
             {
-                if (dress)
-                {
-                    LoadGachaPriceFlag = true;
-                }
+                LoadGachaPriceFlag = true;
             }
         }
     }

@@ -97,9 +97,9 @@ public class LoadManager : MonoBehaviour
     {
 
 
-        // Mode is left as FinishFadeOut, so scene.FinishFadeOut runs again every frame until
-        // another mode is set.
         scene.FinishFadeOut();
+
+        mode = Mode.None;
     }
 
     // Fade out.

@@ -33,7 +33,7 @@ public class SceneManager2 : SceneManager
 		Debug.Log("FadeIn " + Application.loadedLevelName);
 	}
 
-	// LoadManager は毎フレーム呼ぶので、読み込みは1回だけ
+	// Load を通らないフェードアウトでは読み込まない
 	public override void FinishFadeOut()
 	{
 		if (levelName == null) {

@@ -573,24 +573,27 @@ public class WheelGame : MonoBehaviour {
 			}
 		}
 		// The time string holds '_'-separated steps of "speed&time&plusSpeed", e.g.
-		// "60&3&-1_90&2&-2". Steps with fewer than three fields are dropped.
+		// "60&3&-1_90&2&-2". Steps with fewer than three fields, or with one that does not parse,
+		// are dropped.
 		string[] spritInfo2 = GameData.wheel_game_list[index].time.Split('_');
 		string[] spirit = null;
 		bool flag = false;
 		float speed = 0, time = 0, plusSpeed = 0;
-		// Cleared first. If nothing parses, Update skips the rhythm logic entirely.
+		// Cleared first and the step index starts over. If nothing parses, Update skips the
+		// rhythm logic entirely.
 		wheelTimeList.Clear();
+		wheelTimeIndex = 0;
 		if(spritInfo2 != null) {
 			for(int i = 0, max = spritInfo2.Length; i < max; i++) {
 				if(string.IsNullOrEmpty(spritInfo2[i])) {
 					continue;
 				}
 				spirit = spritInfo2[i].Split('&');
-				flag = false;
+				flag = true;
 				if(spirit != null && spirit.Length >= 3 && !string.IsNullOrEmpty(spirit[0]) && !string.IsNullOrEmpty(spirit[1]) && !string.IsNullOrEmpty(spirit[2])) {
-					flag |= TryPerceFloat(spirit[0], out speed);
-					flag |= TryPerceFloat(spirit[1], out time);
-					flag |= TryPerceFloat(spirit[2], out plusSpeed);
+					flag &= TryPerceFloat(spirit[0], out speed);
+					flag &= TryPerceFloat(spirit[1], out time);
+					flag &= TryPerceFloat(spirit[2], out plusSpeed);
 					if(flag == true) {
 						wheelTimeList.Add(new WheelTime(speed, time, plusSpeed));
 					}
@@ -667,8 +670,8 @@ public class WheelGame : MonoBehaviour {
 
 	private static bool TryPerceFloat(string str, out float Float) {
 		Float = 0f;
-		// float.TryParse uses the device's current culture for the decimal separator.
-		if(!string.IsNullOrEmpty(str) && float.TryParse(str, out Float)) {
+		// The server writes a dot for the decimal separator, whatever the device's culture.
+		if(!string.IsNullOrEmpty(str) && float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out Float)) {
 			return true;
 		}
 		return false;

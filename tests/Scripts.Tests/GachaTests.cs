@@ -44,6 +44,17 @@ public class GachaTests : Game
 	}
 
 	[Fact]
+	public void AnEmptyServerListKeepsTheDefaultPriceAndTheRouletteOpens()
+	{
+		GachaTest.roulette_list = new List<GachaTest.RouletteList> {
+			new GachaTest.RouletteList { gacca_id = 1, piece_id = 0, weight = 300, e_cat = 1 },
+		};
+		File.WriteAllText(Path.Combine(data, "gacca_list.json"), "{\"gacca_list\":[]}");
+		Play("Gacha", "wait 0.5", "click Roulette", "wait 0.1");
+		Assert.NotNull(GameObject.Find("CollectionYes"));
+	}
+
+	[Fact]
 	public void OwnedCollectionItemsAndKeptHamstersAreLeftOutOfTheDraw()
 	{
 		server.Stop();

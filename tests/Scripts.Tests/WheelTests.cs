@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -5,10 +6,12 @@ using Xunit;
 // J1 wheel mini-game
 public class WheelTests : Game
 {
-	void WheelGameList(string data, string time)
+	// The second entry takes nextTime when given; each Play loads the next entry.
+	void WheelGameList(string data, string time, string nextTime = null)
 	{
 		var entry = "{\"id\":1,\"data\":\"" + data + "\",\"time\":\"" + time + "\"}";
-		File.WriteAllText(Path.Combine(this.data, "wheel_game_list.json"), "{\"wheel_game_list\":[" + entry + "," + entry + "," + entry + "]}");
+		var next = nextTime == null ? entry : entry.Replace(time, nextTime);
+		File.WriteAllText(Path.Combine(this.data, "wheel_game_list.json"), "{\"wheel_game_list\":[" + entry + "," + next + "," + entry + "]}");
 	}
 
 	static int Balls(string parent, string name = "Ball(Clone)")
@@ -34,6 +37,20 @@ public class WheelTests : Game
 		Assert.Equal(0.1f, Time.timeScale);
 		Play(null, "wait 1.1");
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void ServerDecimalsReadTheSameOnADeviceWithADecimalComma()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			WheelGameList("800_50_22_2_10_5_0.1_5_35_35_30_30_165", "50&4&-1");
+			Play("Wheel", "wait 0.5", "click Play", "wait 0.1", "click Slow", "wait 0.1");
+			Assert.Equal(0.1f, Time.timeScale);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
@@ -72,6 +89,17 @@ public class WheelTests : Game
 		Assert.Equal(2, Balls("TargetRing", "Target(Clone)"));
 		Assert.Equal(0, Balls("TargetRing"));
 		Assert.Equal(10, Balls("WheelGame"));
+	}
+
+	[Fact]
+	public void PlayingAgainWithFewerStepsStartsAtTheFirstStep()
+	{
+		typeof(WheelGame).GetField("Test", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+		WheelGameList("800_50_22_2_10_5_0.1_5_35_35_30_30_165", "50&1&-1_60&1&-1_70&1&-1", "90&5&-1");
+		Play("Wheel", "wait 0.5", "click Play", "wait 2.5");
+		Assert.Equal(70f, WheelGame.WheelMinPower);
+		Play(null, "click Play", "wait 0.5");
+		Assert.Equal(90f, WheelGame.WheelMinPower);
 	}
 
 	[Fact]
