@@ -345,9 +345,9 @@ public class BuyDiamondWindow : MonoBehaviour
 
 			if (stageFreeLabel != null && stageFreeLabel.gameObject.activeInHierarchy) {
 				// The stage free-play price, currency and duration are written into the shared
-				// BuyDiamondButton.itemList entry at index WheelMax (21), and only while the stage
-				// label is visible in the hierarchy.
-				int index = WheelMax;
+				// BuyDiamondButton.itemList entry of Button21, and only while the stage label is
+				// visible in the hierarchy.
+				int index = (int)BuyDiamondButton.ButtonType.Button21;
 				if (BuyDiamondButton.itemList [index] != null) {
 					BuyDiamondButton.itemList [index].itemPrice = DiamondShop.FreeStagePrice;
 					BuyDiamondButton.itemList [index].currency = DiamondShop.FreeStagePriceTypeDiamond ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
@@ -356,9 +356,9 @@ public class BuyDiamondWindow : MonoBehaviour
 			}
 
 			if (strokeFreeLabel != null && strokeFreeLabel.gameObject.activeInHierarchy) {
-				// The stroke free-play settings are written into the itemList entry at index
-				// BedMax (22) in the same way.
-				int index = BedMax;
+				// The stroke free-play settings are written into the itemList entry of Button22 in
+				// the same way.
+				int index = (int)BuyDiamondButton.ButtonType.Button22;
 				if (BuyDiamondButton.itemList [index] != null) {
 					BuyDiamondButton.itemList [index].itemPrice = DiamondShop.FreeStrokePrice;
 					BuyDiamondButton.itemList [index].currency = DiamondShop.FreeStrokePriceTypeDiamond ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;

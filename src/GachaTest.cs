@@ -48,7 +48,7 @@ public class GachaTest : MonoBehaviour
         new RouletteList { id = 2, gacca_id = 1, weight = 5, piece_id = 1, piece_weight = 25, name = "コレクション", e_cat = 73,e_id = 6
         },
 
-        new RouletteList { id = 3, gacca_id = 1, weight = 5, piece_id = 1, piece_weight = DefaultDressRoulettePrice, name = "コレクション", e_cat = 73,e_id = 7
+        new RouletteList { id = 3, gacca_id = 1, weight = 5, piece_id = 1, piece_weight = 15, name = "コレクション", e_cat = 73,e_id = 7
         },
 
         new RouletteList { id = 4, gacca_id = 1, weight = 5, piece_id = 1, piece_weight = 10, name = "コレクション", e_cat = 73,e_id = 8
@@ -57,7 +57,7 @@ public class GachaTest : MonoBehaviour
         
         new RouletteList { id = 5, gacca_id = 1, weight = 45, piece_id = 2, piece_weight = -1, name = "コイン", e_cat = 1,e_id = -1, e_vol = 150
         },
-        new RouletteList { id = 6, gacca_id = 1, weight = 5, piece_id = 3, piece_weight = DefaultDressRoulettePrice, name = "コレクション", e_cat = 73,e_id = DefaultDressRoulettePrice
+        new RouletteList { id = 6, gacca_id = 1, weight = 5, piece_id = 3, piece_weight = 15, name = "コレクション", e_cat = 73,e_id = 15
         },
        
         new RouletteList { id = 7, gacca_id = 1, weight = 5, piece_id = 3, piece_weight = 10, name = "コレクション", e_cat = 73,e_id = 16
@@ -72,7 +72,7 @@ public class GachaTest : MonoBehaviour
         new RouletteList { id = 10, gacca_id = 1, weight = 5, piece_id = 3, piece_weight = 35, name = "コレクション", e_cat = 73,e_id = 14
         },
         
-        new RouletteList { id = 11, gacca_id = 1, weight = DefaultDressRoulettePrice, piece_id = 4, piece_weight = -1, name = "コイン", e_cat = 1,e_id = -1, e_vol = DefaultRoulettePrice
+        new RouletteList { id = 11, gacca_id = 1, weight = 15, piece_id = 4, piece_weight = -1, name = "コイン", e_cat = 1,e_id = -1, e_vol = 300
         },
         new RouletteList { id = 12, gacca_id = 1, weight = 1, piece_id = 5, piece_weight = 20, name = "コレクション", e_cat = 73,e_id = 19
         },
@@ -81,7 +81,7 @@ public class GachaTest : MonoBehaviour
         
         new RouletteList { id = 14, gacca_id = 1, weight = 1, piece_id = 7, piece_weight = 20, name = "コレクション", e_cat = 73,e_id = 20
         },
-        new RouletteList { id = DefaultDressRoulettePrice, gacca_id = 1, weight = 8, piece_id = 8, piece_weight = -1, name = "チーズ", e_cat = 21,e_id = -1, e_vol = 1
+        new RouletteList { id = 15, gacca_id = 1, weight = 8, piece_id = 8, piece_weight = -1, name = "チーズ", e_cat = 21,e_id = -1, e_vol = 1
         },
         new RouletteList { id = 16, gacca_id = 1, weight = 5, piece_id = -1, piece_weight = -1, name = "チーズ", e_cat = 21,e_id = -1, e_vol = 1
         },
