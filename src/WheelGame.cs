@@ -114,11 +114,11 @@ public class WheelGame : MonoBehaviour {
 	}
 
 	private void Play() {
-		LoadGameData(Test);
-		Test++;
-		if(Test>2)
+		LoadGameData(attackCount);
+		attackCount++;
+		if(attackCount>2)
 		{
-			Test=0;
+			attackCount=0;
 		}
 
 		Init();
@@ -136,43 +136,43 @@ public class WheelGame : MonoBehaviour {
 			{
 			case 0:
 				filter.color=Color.black;
-				SetA(true);
+				SetFilterActive(true);
 				break;
 			case 1:
 				filter.color=Color.white;
-				SetA(true);
+				SetFilterActive(true);
 				break;
 			case 2:
 				filter.color=Color.gray;
-				SetA(true);
+				SetFilterActive(true);
 				break;
 			case 3:
 				filter.color=Color.cyan;
-				SetA(true);
+				SetFilterActive(true);
 				break;
 			case 4:
 				filter.color=Color.green;
-				SetA(true);
+				SetFilterActive(true);
 				break;
 			case 5:
 				background.spriteName="bg_1";
-				SetA(false);
+				SetFilterActive(false);
 				break;
 			case 6:
 				background.spriteName="bg_1";
-				SetA(false);
+				SetFilterActive(false);
 				break;
 			case 7:
 				background.spriteName="bg_2";
-				SetA(false);
+				SetFilterActive(false);
 				break;
 			case 8:
 				background.spriteName="bg_3";
-				SetA(false);
+				SetFilterActive(false);
 				break;
 			case 9:
 				background.spriteName="bg_6";
-				SetA(false);
+				SetFilterActive(false);
 				break;
 			}
 			filter.alpha=TestAlpha;
@@ -188,13 +188,13 @@ public class WheelGame : MonoBehaviour {
 			}
 		}
 	}
-	private void SetA(bool aaa)
+	private void SetFilterActive(bool filterActive)
 	{
-		filter.gameObject.SetActive(aaa);
-		background.gameObject.SetActive(!aaa);
+		filter.gameObject.SetActive(filterActive);
+		background.gameObject.SetActive(!filterActive);
 	}
 
-	private static int Test=0;
+	private static int attackCount=0;
 	private static int TestColor=0;
 	private static float TestAlpha=1;
 
@@ -563,37 +563,37 @@ public class WheelGame : MonoBehaviour {
 		// The data string holds '_'-separated numbers matched by position to DataType: "800_50_22"
 		// sets BallSpeed, WheelSpeed and WheelPlusSpeed. An empty field keeps its default but
 		// still takes up its position.
-		string[] spritInfo1 = GameData.wheel_game_list[index].data.Split('_');
-		if(spritInfo1 != null) {
-			for(int i = 0, max = spritInfo1.Length; i < max; i++) {
-				if(string.IsNullOrEmpty(spritInfo1[i])) {
+		string[] splitInfo1 = GameData.wheel_game_list[index].data.Split('_');
+		if(splitInfo1 != null) {
+			for(int i = 0, max = splitInfo1.Length; i < max; i++) {
+				if(string.IsNullOrEmpty(splitInfo1[i])) {
 					continue;
 				}
-				SetData(i, spritInfo1[i]);
+				SetData(i, splitInfo1[i]);
 			}
 		}
 		// The time string holds '_'-separated steps of "speed&time&plusSpeed", e.g.
 		// "60&3&-1_90&2&-2". Steps with fewer than three fields, or with one that does not parse,
 		// are dropped.
-		string[] spritInfo2 = GameData.wheel_game_list[index].time.Split('_');
-		string[] spirit = null;
+		string[] splitInfo2 = GameData.wheel_game_list[index].time.Split('_');
+		string[] splitStep = null;
 		bool flag = false;
 		float speed = 0, time = 0, plusSpeed = 0;
 		// Cleared first and the step index starts over. If nothing parses, Update skips the
 		// rhythm logic entirely.
 		wheelTimeList.Clear();
 		wheelTimeIndex = 0;
-		if(spritInfo2 != null) {
-			for(int i = 0, max = spritInfo2.Length; i < max; i++) {
-				if(string.IsNullOrEmpty(spritInfo2[i])) {
+		if(splitInfo2 != null) {
+			for(int i = 0, max = splitInfo2.Length; i < max; i++) {
+				if(string.IsNullOrEmpty(splitInfo2[i])) {
 					continue;
 				}
-				spirit = spritInfo2[i].Split('&');
+				splitStep = splitInfo2[i].Split('&');
 				flag = true;
-				if(spirit != null && spirit.Length >= 3 && !string.IsNullOrEmpty(spirit[0]) && !string.IsNullOrEmpty(spirit[1]) && !string.IsNullOrEmpty(spirit[2])) {
-					flag &= TryPerceFloat(spirit[0], out speed);
-					flag &= TryPerceFloat(spirit[1], out time);
-					flag &= TryPerceFloat(spirit[2], out plusSpeed);
+				if(splitStep != null && splitStep.Length >= 3 && !string.IsNullOrEmpty(splitStep[0]) && !string.IsNullOrEmpty(splitStep[1]) && !string.IsNullOrEmpty(splitStep[2])) {
+					flag &= TryParseFloat(splitStep[0], out speed);
+					flag &= TryParseFloat(splitStep[1], out time);
+					flag &= TryParseFloat(splitStep[2], out plusSpeed);
 					if(flag == true) {
 						wheelTimeList.Add(new WheelTime(speed, time, plusSpeed));
 					}
@@ -604,12 +604,12 @@ public class WheelGame : MonoBehaviour {
 	
 	//各変数に情報を格納する
 	private bool SetData(int index, string data) {
-		// An index past WheelWheelPos casts to an undefined value that matches no case, so the
+		// An index past WheelPos casts to an undefined value that matches no case, so the
 		// field is ignored.
 		DataType dt = (DataType)index;
 		float datas = 0f;
 		bool flag = false;
-		flag = TryPerceFloat(data, out datas);
+		flag = TryParseFloat(data, out datas);
 		if(flag == false) {
 			return false;
 		}
@@ -660,18 +660,18 @@ public class WheelGame : MonoBehaviour {
 		return true;
 	}
 
-	private static bool TryPerceInt(string str, out int Int) {
-		Int = 0;
-		if(!string.IsNullOrEmpty(str) && int.TryParse(str, out Int)) {
+	private static bool TryParseInt(string str, out int value) {
+		value = 0;
+		if(!string.IsNullOrEmpty(str) && int.TryParse(str, out value)) {
 			return true;
 		}
 		return false;
 	}
 
-	private static bool TryPerceFloat(string str, out float Float) {
-		Float = 0f;
+	private static bool TryParseFloat(string str, out float value) {
+		value = 0f;
 		// The server writes a dot for the decimal separator, whatever the device's culture.
-		if(!string.IsNullOrEmpty(str) && float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out Float)) {
+		if(!string.IsNullOrEmpty(str) && float.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value)) {
 			return true;
 		}
 		return false;

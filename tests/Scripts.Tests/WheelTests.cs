@@ -94,7 +94,7 @@ public class WheelTests : Game
 	[Fact]
 	public void PlayingAgainWithFewerStepsStartsAtTheFirstStep()
 	{
-		typeof(WheelGame).GetField("Test", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+		typeof(WheelGame).GetField("attackCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		WheelGameList("800_50_22_2_10_5_0.1_5_35_35_30_30_165", "50&1&-1_60&1&-1_70&1&-1", "90&5&-1");
 		Play("Wheel", "wait 0.5", "click Play", "wait 2.5");
 		Assert.Equal(70f, WheelGame.WheelMinPower);
