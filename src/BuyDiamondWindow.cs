@@ -413,9 +413,9 @@ public class BuyDiamondWindow : MonoBehaviour
 				// On a shortfall the dialog stays open and replays the messages that tapping the
 				// diamond plus button or the coin button would send; any currency other than
 				// Diamond uses coinButton.
-				GameObject gameObject = currency == BuyDiamondButton.CurrencyType.Diamond ? plusButton : coinButton;
-				if (gameObject != null) {
-					TouchMessage touchMessage = gameObject.GetComponent<TouchMessage>();
+				GameObject button = currency == BuyDiamondButton.CurrencyType.Diamond ? plusButton : coinButton;
+				if (button != null) {
+					TouchMessage touchMessage = button.GetComponent<TouchMessage>();
 					for (int i = 0; i < touchMessage.sendObjects.Count; i++) {
 						if (touchMessage.sendObjects[i].sendObject != null) {
 							// DontRequireReceiver keeps a target that has no such method from
@@ -456,9 +456,9 @@ public class BuyDiamondWindow : MonoBehaviour
 				// attached.
 				bool isIabSetup = false;
 				if (currency == BuyDiamondButton.CurrencyType.Coin || isIabSetup) {
-					GameObject gameObject = currency == BuyDiamondButton.CurrencyType.Diamond ? plusButton : coinButton;
-					if (gameObject != null) {
-						TouchMessage touchMessage = gameObject.GetComponent<TouchMessage>();
+					GameObject button = currency == BuyDiamondButton.CurrencyType.Diamond ? plusButton : coinButton;
+					if (button != null) {
+						TouchMessage touchMessage = button.GetComponent<TouchMessage>();
 						for (int i = 0; i < touchMessage.sendObjects.Count; i++) {
 							if (touchMessage.sendObjects[i].sendObject != null) {
 								touchMessage.sendObjects[i].sendObject.SendMessage (touchMessage.sendObjects[i].methodName, touchMessage.sendObjects[i].stringParam, UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -467,7 +467,7 @@ public class BuyDiamondWindow : MonoBehaviour
 					}
 				} else {
 					// 課金ダイヤ購入
-					var billingController = base.gameObject.GetComponent<Cross.Android.BillingControllerCustom>();
+					var billingController = gameObject.GetComponent<Cross.Android.BillingControllerCustom>();
 					if (billingController != null) {
 						billingController.OnClickExecuteOnCode();
 					}
@@ -482,8 +482,7 @@ public class BuyDiamondWindow : MonoBehaviour
 		/// </summary>
 		public static void SendUserItemsData(int itemCategory, int itemId, int stageNumber, int itemNum, int itemBefore, int itemAfter, int diamondValue, int diamondBefore, int diamondAfter)
 		{
-			ObveZa.MonoBehaviour.WWW.Json.JsonOperation operation = null;
-			operation = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create("http://api.example:8080/HamsterLife2Web/rest/history/insertUserItems",
+			ObveZa.MonoBehaviour.WWW.Json.JsonOperation operation = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create("http://api.example:8080/HamsterLife2Web/rest/history/insertUserItems",
 				 "device_id", Global.deviceId,
 				 "item_category", itemCategory.ToString (),
 				 "item_id", itemId.ToString (),

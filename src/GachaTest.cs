@@ -242,8 +242,8 @@ public class GachaTest : MonoBehaviour
         AnimatorStateInfo currentState = gachaAnimator.GetCurrentAnimatorStateInfo(0);
         if (1 <= currentState.normalizedTime)               //ガチャアニメーション終了とともにアイテムゲット
         {
-            bool sceneLoadFlag = ((int)categoryList[prizeNo].category[pieceListNo] >= (int)BuyDiamondWindow.Category.NormalItem8
-                && (int)categoryList[prizeNo].category[pieceListNo] <= (int)BuyDiamondWindow.Category.SpecialItem3);
+            bool sceneLoadFlag = (categoryList[prizeNo].category[pieceListNo] >= BuyDiamondWindow.Category.NormalItem8
+                && categoryList[prizeNo].category[pieceListNo] <= BuyDiamondWindow.Category.SpecialItem3);
 
             if (gachaAnimator != null && gachaAnimator.gameObject.activeSelf) //アイテムゲット、ガチャ停止処理
             {
@@ -489,8 +489,8 @@ public class GachaTest : MonoBehaviour
 
     void GetItem(bool sceneLoadFlag)
     {
-        bool item = ((int)categoryList[prizeNo].category[pieceListNo] >= (int)BuyDiamondWindow.Category.NormalItem8
-                && (int)categoryList[prizeNo].category[pieceListNo] <= (int)BuyDiamondWindow.Category.SpecialItem3);
+        bool item = (categoryList[prizeNo].category[pieceListNo] >= BuyDiamondWindow.Category.NormalItem8
+                && categoryList[prizeNo].category[pieceListNo] <= BuyDiamondWindow.Category.SpecialItem3);
         if (sceneLoadFlag != item)
             return;
 
@@ -672,8 +672,8 @@ public class GachaTest : MonoBehaviour
         if (categoryList == null || categoryList.Count <= prizeNo)
             return;
 
-        bool sceneLoadFlag = ((int)categoryList[prizeNo].category[pieceListNo] >= (int)BuyDiamondWindow.Category.NormalItem8
-                && (int)categoryList[prizeNo].category[pieceListNo] <= (int)BuyDiamondWindow.Category.SpecialItem3);
+        bool sceneLoadFlag = (categoryList[prizeNo].category[pieceListNo] >= BuyDiamondWindow.Category.NormalItem8
+                && categoryList[prizeNo].category[pieceListNo] <= BuyDiamondWindow.Category.SpecialItem3);
 
         if (gachaAnimator != null && gachaAnimator.gameObject.activeSelf) //アイテムゲット、ガチャ停止処理
         {

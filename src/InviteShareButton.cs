@@ -20,7 +20,7 @@ public class InviteShareButton : MonoBehaviour {
             return;
         }
 
-        string code = SaveData.instance.data.resisteredId.ToString();
+        string code = SaveData.instance.data.resisteredId;
         string shareText = string.Empty;
 
         if (MainManager.Japanese(true))

@@ -109,7 +109,7 @@ public class UnityAdsButton : MonoBehaviour
 		if (heartSprite != null && heartSprite.gameObject.activeInHierarchy == true)
 		{
 			// Saved views over the maximum gives the target fill, e.g. 2 of 5 views gives 0.4.
-			heartPercent = (float)SaveData.instance.data.unityAdsHeartNum / (float)DiamondShop.UnityAdsHeartMaxNum;
+			heartPercent = (float)SaveData.instance.data.unityAdsHeartNum / DiamondShop.UnityAdsHeartMaxNum;
 
 			bool anime = false;
 			if (heartDispPercent < heartPercent)
@@ -170,7 +170,7 @@ public class UnityAdsButton : MonoBehaviour
 			AnimationFlag = anime && !(SaveData.instance.data.unityAdsHeartNum < DiamondShop.UnityAdsHeartMaxNum);
 			if (animationFilter != null)
 			{
-				animationFilter.SetActive(UnityAdsButton.AnimationFlag);
+				animationFilter.SetActive(AnimationFlag);
 			}
 
 		}

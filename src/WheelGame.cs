@@ -210,7 +210,7 @@ public class WheelGame : MonoBehaviour {
         if(targetBase.ball != null && targetBase.collider != null) {
 			// Scale the collider by the same ratio as the sprite. This reads ball.width, so it
 			// must come before SetDimensions: radius 20, width 50, BallScale 35 gives 14.
-			targetBase.collider.radius = (float)targetBase.collider.radius * BallScale / targetBase.ball.width;
+			targetBase.collider.radius = targetBase.collider.radius * BallScale / targetBase.ball.width;
             targetBase.ball.SetDimensions(BallScale, BallScale);
         }
 		WheelTarget target = null;
@@ -218,7 +218,7 @@ public class WheelGame : MonoBehaviour {
 		// dividing by zero; with zero or fewer the loop makes nothing.
 		float offsetDegree = TargetNum <= 0 ? 0f : 360f / TargetNum;
 		for(int i = 0, max = TargetNum; i < max; i++) {
-            target = Instantiate(targetBase) as WheelTarget;
+            target = Instantiate(targetBase);
 			target.transform.parent = targetBase.transform.parent;
 			target.transform.localPosition = targetBase.transform.localPosition;
 			target.transform.localScale = targetBase.transform.localScale;
@@ -261,7 +261,7 @@ public class WheelGame : MonoBehaviour {
 		}
 	    WheelTarget target = null;
 		for(int i = 0, max = createNum; i < max; i++) {
-            target = Instantiate(targetPlayerBase) as WheelTarget;
+            target = Instantiate(targetPlayerBase);
 			target.transform.parent = targetPlayerBase.transform.parent;
 			// New balls go below those already queued: with PlayerPosY.y 30 and spacing 21, the
 			// third ball (count 2) starts at -12.
