@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// J5 video reward
+// video reward
 public class AdsTests : Game
 {
 	public AdsTests()

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J2 gacha roulette
+// gacha roulette
 public class GachaTests : Game
 {
 	const string Prices = "{\"gacca_id\":1,\"piece_id\":0,\"weight\":100,\"e_cat\":1},{\"gacca_id\":2,\"piece_id\":0,\"weight\":10,\"e_cat\":1},";

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J7 LINE invite
+// LINE invite
 public class LineTests : Game
 {
 	public LineTests()

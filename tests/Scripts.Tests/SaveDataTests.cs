@@ -3,7 +3,7 @@ using Cross;
 using UnityEngine;
 using Xunit;
 
-// J4 item grants, J8 scene fade and load, J11 enum labels
+// item grants, scene fade and load, enum labels
 public class SaveDataTests : Game
 {
 	public SaveDataTests()

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J3 purchase dialog
+// purchase dialog
 public class ShopTests : Game
 {
 	[Fact]

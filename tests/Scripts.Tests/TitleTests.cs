@@ -1,7 +1,7 @@
 using Cross.WebService;
 using Xunit;
 
-// J10 registration, J6 invite share, J9 title ad
+// registration, invite share, title ad
 public class TitleTests : Game
 {
 	[Fact]

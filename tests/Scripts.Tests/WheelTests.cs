@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J1 wheel mini-game
+// wheel mini-game
 public class WheelTests : Game
 {
 	// The second entry takes nextTime when given; each Play loads the next entry.
